@@ -1,0 +1,64 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+
+namespace StandClock
+{
+    public partial class LedClockControl : UserControl
+    {
+        /// <summary>
+        /// Colors are read from App.ViewModel only once, here, so later changes to ForeColor or
+        /// BacklightColor do not reach a control that already exists.
+        /// </summary>
+        public LedClockControl()
+        {
+            InitializeComponent();
+            // Uses LedTransform, which nothing in MainViewModel sets, so unless it is assigned
+            // elsewhere it stays 0 and scales the digits to nothing.
+            UpdateTransform();
+
+            var solidColorBrush = LayoutRoot.Resources["ForegroundColorBrush"] as SolidColorBrush;
+            if (solidColorBrush!=null)
+            {
+                // This changes the shared brush resource in place, so every element bound to
+                // ForegroundColorBrush follows the new color.
+                solidColorBrush.Color = App.ViewModel.ForeColor;
+                bellPath.Fill = solidColorBrush;
+            }
+
+            var brush2 = LayoutRoot.Resources["ForegroundColorDarkBrush"] as SolidColorBrush;
+            if (brush2 != null)
+            {
+                Color color = App.ViewModel.ForeColor;
+                // Alpha 34 of 255 (about 13% opacity) gives a faint copy of the foreground color,
+                // used for the unlit LED segments.
+                color.A = 34;
+                brush2.Color = color;
+            }
+
+            RadialGradientBrush brush3 = new RadialGradientBrush();
+            GradientStop item = new GradientStop();
+            item.Offset = 0.0;
+            item.Color = App.ViewModel.BacklightColor;
+            brush3.GradientStops.Add(item);
+            GradientStop stop2 = new GradientStop();
+            // An offset above 1 puts the black stop outside the brush edge, so even the corners
+            // only partly darken from the backlight color.
+            stop2.Offset = 1.3;
+            stop2.Color = Color.FromArgb(0xff, 0, 0, 0);
+            brush3.GradientStops.Add(stop2);
+            LayoutRoot.Background = brush3;
+        }
+
+        /// <summary>
+        /// Call this again after changing LedTransform; the scale centers on 240,120, so the digits
+        /// grow or shrink around that point.
+        /// </summary>
+        public void UpdateTransform()
+        {
+            digitsPanel.RenderTransform = new ScaleTransform { CenterX = 240, CenterY = 120, ScaleX = App.ViewModel.LedTransform, ScaleY = App.ViewModel.LedTransform};
+        }
+    }
+}
