@@ -13,8 +13,7 @@ namespace StandClock
         public LedClockControl()
         {
             InitializeComponent();
-            // Uses LedTransform, which nothing in MainViewModel sets, so unless it is assigned
-            // elsewhere it stays 0 and scales the digits to nothing.
+            // Uses LedTransform, which MainPage sets to 1 before it creates this control.
             UpdateTransform();
 
             var solidColorBrush = LayoutRoot.Resources["ForegroundColorBrush"] as SolidColorBrush;

@@ -71,7 +71,7 @@ namespace StandClock
         public List<ViewModels.SnoozeInterval> SnoozeIntervals { get; private set; }
         public List<RingTheme> RingThemes { get; private set; }
         /// <summary>
-        /// Never set in the code shown, so it is 0 unless assigned elsewhere.
+        /// The scale of the LED digits; MainPage sets it to 1 before LedClockControl reads it.
         /// </summary>
         public double LedTransform { get; set; }
 

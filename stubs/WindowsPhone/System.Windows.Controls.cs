@@ -54,6 +54,13 @@ namespace System.Windows.Controls
     public class StackPanel : Panel
     {
     }
+
+    public class TextBlock : FrameworkElement
+    {
+        public string Text { get; set; }
+
+        public Brush Foreground { get; set; }
+    }
 }
 
 namespace System.Windows.Shapes

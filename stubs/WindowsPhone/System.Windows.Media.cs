@@ -66,4 +66,17 @@ namespace System.Windows.Media
 
         public double ScaleY { get; set; } = 1;
     }
+
+    public static class VisualTreeHelper
+    {
+        public static int GetChildrenCount(DependencyObject reference)
+        {
+            return (reference as FrameworkElement)?.LogicalChildren.Count ?? 0;
+        }
+
+        public static DependencyObject GetChild(DependencyObject reference, int childIndex)
+        {
+            return ((FrameworkElement)reference).LogicalChildren[childIndex];
+        }
+    }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Silverlight's System.Windows: the application object and the element tree, without layout or drawing.
 using System.Collections;
 using System.Collections.Generic;
+using System.Windows.Data;
 using System.Windows.Media;
 
 namespace System.Windows
@@ -35,11 +36,34 @@ namespace System.Windows
 
         internal readonly List<FrameworkElement> LogicalChildren = new List<FrameworkElement>();
 
+        internal readonly List<Binding> Bindings = new List<Binding>();
+
+        private object _dataContext;
+
         public string Name { get; set; }
 
         public ResourceDictionary Resources { get; } = new ResourceDictionary();
 
         public FrameworkElement Parent { get; private set; }
+
+        /// <summary>
+        /// Inherited from the nearest element above that has one; setting it refreshes the bindings at and below this element.
+        /// </summary>
+        public object DataContext
+        {
+            get { return _dataContext ?? Parent?.DataContext; }
+            set
+            {
+                _dataContext = value;
+                RefreshBindings();
+            }
+        }
+
+        private void RefreshBindings()
+        {
+            Bindings.ForEach(binding => binding.Refresh());
+            LogicalChildren.ForEach(child => child.RefreshBindings());
+        }
 
         /// <summary>
         /// Looks the name up in the name scope of the nearest component at or above this element.

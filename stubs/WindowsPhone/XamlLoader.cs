@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Xml.Linq;
 
@@ -15,7 +16,7 @@ namespace System.Windows
 {
     internal static class XamlLoader
     {
-        private static readonly XNamespace XamlNamespace = "http://schemas.microsoft.com/winfx/2006/xaml";
+        internal static readonly XNamespace XamlNamespace = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         /// <summary>
         /// Where the default XAML namespace looks for a type.
@@ -57,7 +58,13 @@ namespace System.Windows
                 if (eventInfo != null)
                     eventInfo.AddEventHandler(target, Delegate.CreateDelegate(eventInfo.EventHandlerType, component, attribute.Value));
                 else if (property != null && property.CanWrite)
-                    property.SetValue(target, Convert(attribute.Value, property.PropertyType, target as FrameworkElement));
+                {
+                    object value = Convert(attribute.Value, property.PropertyType, target as FrameworkElement);
+                    if (value is Binding binding)
+                        binding.Bind((FrameworkElement)target, property);
+                    else
+                        property.SetValue(target, value);
+                }
             }
 
             foreach (XElement child in xml.Elements())
@@ -107,6 +114,15 @@ namespace System.Windows
         {
             if (text.StartsWith("{StaticResource "))
                 return FindResource(element, text.Substring(16, text.Length - 17).Trim());
+            if (text.StartsWith("{Binding "))
+            {
+                // {Binding Path} or {Binding Path, Converter={StaticResource Key}}
+                string[] parts = text.Substring(9, text.Length - 10).Split(new[] { ',' }, 2);
+                var binding = new Binding(parts[0].Trim());
+                if (parts.Length > 1)
+                    binding.Converter = (IValueConverter)Convert(parts[1].Trim().Substring("Converter=".Length), typeof(IValueConverter), element);
+                return binding;
+            }
             if (type == typeof(Color))
                 return ParseColor(text);
             if (type == typeof(Brush))

@@ -2,6 +2,8 @@ using System;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using PhoneHost;
 using Microsoft.Phone.Shell;
 using Xunit;
 
@@ -89,6 +91,30 @@ namespace StandClock.Tests
             PhoneApplicationService.Current.RaiseActivated(false);
             Assert.True(App.ViewModel.IsDataLoaded);
             Assert.Equal(sessions + 1, FlurryWP7SDK.Api.SessionsStarted);
+        }
+
+        [Fact]
+        public void StartShowsTheClockAndTheTimerMovesIt()
+        {
+            App app = Launch();
+            Assert.True(app.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative)));
+            Assert.Same(app.RootFrame, app.RootVisual);
+
+            DateTime shown = App.ViewModel.Time;
+            Assert.StartsWith(App.ViewModel.Hours + " : " + App.ViewModel.Minutes + " ", Screen.Read(app.RootVisual));
+            Assert.True(SpinWait.SpinUntil(() => App.ViewModel.Time != shown, 2000));
+        }
+
+        [Fact]
+        public void FailuresChangeNothingWithoutADebugger()
+        {
+            var app = new App();
+            Assert.False(app.RootFrame.Navigate(new Uri("/Missing.xaml", UriKind.Relative)));
+            Assert.Null(app.RootVisual);
+
+            var failure = new InvalidOperationException();
+            PhoneApplicationService.Current.Launching += (sender, e) => throw failure;
+            Assert.Same(failure, Assert.Throws<InvalidOperationException>(() => PhoneApplicationService.Current.RaiseLaunching()));
         }
     }
 }
