@@ -141,9 +141,8 @@ namespace StandClock
                     Date = _time.ToString("ddd, d MMM").ToUpper();
                     Minutes = _time.Minute.ToString("00");
                     Seconds = _time.Second.ToString("00");
-                    // DayOfWeek counts from Sunday = 0 to Saturday = 6, so Sunday sets none of Is1
-                    // through Is7 and Is7 is never true.
-                    DayNumber = (int) _time.DayOfWeek;
+                    // DayOfWeek counts from Sunday = 0, but the LED's day row runs MON (1) to SUN (7).
+                    DayNumber = _time.DayOfWeek == DayOfWeek.Sunday ? 7 : (int) _time.DayOfWeek;
 
                     NotifyPropertyChanged("Time");
                 }
@@ -210,9 +209,7 @@ namespace StandClock
                 if (value != _currentClockTheme)
                 {
                     _currentClockTheme = value;
-                    // The event name "CurrentTheme" differs from the property name, so a binding
-                    // to CurrentClockTheme is not refreshed by this.
-                    NotifyPropertyChanged("CurrentTheme");
+                    NotifyPropertyChanged("CurrentClockTheme");
                 }
             }
         }
@@ -622,9 +619,6 @@ namespace StandClock
                 // false, so there are no duplicates here.
                 _appSettings.Add("RingTheme", "Old Clock");
                 _appSettings.Add("SnoozeInterval", "Never");
-                // First-run defaults are written to the settings store but not applied to the
-                // properties: CurrentRingTheme, CurrentSnoozeInterval and CurrentClockTheme keep
-                // their first list entries until the next run.
                 _appSettings.Add("Theme", "LCD 黑蓝");
                 _appSettings.Add("ShowSeconds", "true");
                 _appSettings.Add("ShowDate", "true");
@@ -635,47 +629,46 @@ namespace StandClock
                 _appSettings.Add("AlarmTime", DateTime.Now.ToShortTimeString());
                 _appSettings.WriteConfig("Settings1.1.1.xml");
             }
-            else
+
+            // The first-run defaults above are applied the same way as values read from the file.
+            foreach (ClockTheme theme in Themes)
             {
-                foreach (ClockTheme theme in Themes)
+                // A missing key reads as an empty string, which matches no title, so the
+                // default stays.
+                if (theme.Title == _appSettings["Theme"])
                 {
-                    // A missing key reads as an empty string, which matches no title, so the
-                    // default stays.
-                    if (theme.Title == _appSettings["Theme"])
-                    {
-                        CurrentClockTheme = theme;
-                        break;
-                    }
+                    CurrentClockTheme = theme;
+                    break;
                 }
-
-                foreach (ViewModels.SnoozeInterval snoozeInterval in SnoozeIntervals)
-                {
-                    if (snoozeInterval.Title == _appSettings["SnoozeInterval"])
-                    {
-                        CurrentSnoozeInterval = snoozeInterval;
-                        break;
-                    }
-                }
-
-                foreach (RingTheme ringTheme in RingThemes)
-                {
-                    if (ringTheme.Title == _appSettings["RingTheme"])
-                    {
-                        CurrentRingTheme = ringTheme;
-                        break;
-                    }
-                }
-
-                // bool.Parse throws FormatException when a key is missing (read as an empty
-                // string) or has an unexpected value, so a partial file stops LoadData before
-                // IsDataLoaded is set.
-                Is24Hours = bool.Parse(_appSettings["Is24HoursClock"]);
-                ShowSeconds = bool.Parse(_appSettings["ShowSeconds"]);
-                ShowDate = bool.Parse(_appSettings["ShowDate"]);
-                IsAlarmEnabled = bool.Parse(_appSettings["IsAlarmEnabled"]);
-                // Only the time of day is kept; DateTime.Parse puts it on today's date.
-                AlarmTime = DateTime.Parse(_appSettings["AlarmTime"]);
             }
+
+            foreach (ViewModels.SnoozeInterval snoozeInterval in SnoozeIntervals)
+            {
+                if (snoozeInterval.Title == _appSettings["SnoozeInterval"])
+                {
+                    CurrentSnoozeInterval = snoozeInterval;
+                    break;
+                }
+            }
+
+            foreach (RingTheme ringTheme in RingThemes)
+            {
+                if (ringTheme.Title == _appSettings["RingTheme"])
+                {
+                    CurrentRingTheme = ringTheme;
+                    break;
+                }
+            }
+
+            // bool.Parse throws FormatException when a key is missing (read as an empty
+            // string) or has an unexpected value, so a partial file stops LoadData before
+            // IsDataLoaded is set.
+            Is24Hours = bool.Parse(_appSettings["Is24HoursClock"]);
+            ShowSeconds = bool.Parse(_appSettings["ShowSeconds"]);
+            ShowDate = bool.Parse(_appSettings["ShowDate"]);
+            IsAlarmEnabled = bool.Parse(_appSettings["IsAlarmEnabled"]);
+            // Only the time of day is kept; DateTime.Parse puts it on today's date.
+            AlarmTime = DateTime.Parse(_appSettings["AlarmTime"]);
 
             IsDataLoaded = true;
         }

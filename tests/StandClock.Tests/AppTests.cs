@@ -61,6 +61,20 @@ namespace StandClock.Tests
         }
 
         [Fact]
+        public void AFirstLaunchAppliesTheDefaultsItWrites()
+        {
+            Launch();
+            Assert.Equal(new[] { "Old Clock", "Never", "LCD 黑蓝" }, new[]
+            {
+                App.ViewModel.CurrentRingTheme.Title, App.ViewModel.CurrentSnoozeInterval.Title, App.ViewModel.CurrentClockTheme.Title
+            });
+
+            PhoneApplicationService.Current.RaiseClosing();
+            AppSettings settings = ReadSettings();
+            Assert.Equal(new[] { "Old Clock", "Never", "LCD 黑蓝" }, new[] { settings["RingTheme"], settings["SnoozeInterval"], settings["Theme"] });
+        }
+
+        [Fact]
         public void SuspendAndCloseSaveTheChangedSettings()
         {
             Launch();

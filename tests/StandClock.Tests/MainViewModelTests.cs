@@ -68,5 +68,23 @@ namespace StandClock.Tests
             Assert.Equal(new[] { "09", "PM" }, new[] { model.Hours, model.AmPm });
             Assert.True(model.Is4 && !model.Is3);
         }
+
+        [Fact]
+        public void SundayIsTheSeventhDay()
+        {
+            var model = new MainViewModel { Time = new DateTime(2026, 12, 13, 8, 0, 0) };
+            Assert.Equal(7, model.DayNumber);
+            Assert.True(model.Is7 && !model.Is1);
+        }
+
+        [Fact]
+        public void CurrentClockThemeRaisesItsOwnName()
+        {
+            var model = new MainViewModel();
+            var changed = new List<string>();
+            model.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            model.CurrentClockTheme = new ClockTheme();
+            Assert.Equal(new[] { "CurrentClockTheme" }, changed);
+        }
     }
 }
