@@ -27,6 +27,8 @@ namespace PhoneHost
                 PhoneApplicationService.Current.RaiseLaunching();
             app.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
 
+            // Half a second off the page's timer, so that each line falls between two ticks.
+            Thread.Sleep(500);
             for (int second = 0; second < seconds; second++)
             {
                 Thread.Sleep(1000);
