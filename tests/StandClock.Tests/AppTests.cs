@@ -3,8 +3,8 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using PhoneHost;
 using Microsoft.Phone.Shell;
+using PhoneHost;
 using Xunit;
 
 // The tests share one isolated store, the static App.ViewModel and AppSettings.
@@ -46,7 +46,7 @@ namespace StandClock.Tests
         }
 
         [Fact]
-        public void LaunchKeepsTheScreenOnLoadsOnceAndWritesTheDefaults()
+        public void LaunchKeepsTheScreenOnLoadsAndWritesTheDefaults()
         {
             int sessions = FlurryWP7SDK.Api.SessionsStarted;
             Launch();
