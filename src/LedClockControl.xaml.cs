@@ -25,28 +25,28 @@ namespace StandClock
                 bellPath.Fill = solidColorBrush;
             }
 
-            var brush2 = LayoutRoot.Resources["ForegroundColorDarkBrush"] as SolidColorBrush;
-            if (brush2 != null)
+            var foregroundDarkBrush = LayoutRoot.Resources["ForegroundColorDarkBrush"] as SolidColorBrush;
+            if (foregroundDarkBrush != null)
             {
                 Color color = App.ViewModel.ForeColor;
                 // Alpha 34 of 255 (about 13% opacity) gives a faint copy of the foreground color,
                 // used for the unlit LED segments.
                 color.A = 34;
-                brush2.Color = color;
+                foregroundDarkBrush.Color = color;
             }
 
-            RadialGradientBrush brush3 = new RadialGradientBrush();
-            GradientStop item = new GradientStop();
-            item.Offset = 0.0;
-            item.Color = App.ViewModel.BacklightColor;
-            brush3.GradientStops.Add(item);
-            GradientStop stop2 = new GradientStop();
+            RadialGradientBrush backlightBrush = new RadialGradientBrush();
+            GradientStop backlightStop = new GradientStop();
+            backlightStop.Offset = 0.0;
+            backlightStop.Color = App.ViewModel.BacklightColor;
+            backlightBrush.GradientStops.Add(backlightStop);
+            GradientStop blackStop = new GradientStop();
             // An offset above 1 puts the black stop outside the brush edge, so even the corners
             // only partly darken from the backlight color.
-            stop2.Offset = 1.3;
-            stop2.Color = Color.FromArgb(0xff, 0, 0, 0);
-            brush3.GradientStops.Add(stop2);
-            LayoutRoot.Background = brush3;
+            blackStop.Offset = 1.3;
+            blackStop.Color = Color.FromArgb(0xff, 0, 0, 0);
+            backlightBrush.GradientStops.Add(blackStop);
+            LayoutRoot.Background = backlightBrush;
         }
 
         /// <summary>
