@@ -38,7 +38,7 @@ namespace StandClock
         private static readonly AppSettings settings = new AppSettings();
 
         /// <summary>
-        /// Reset to false by ReadConfig and not set anywhere else in the code shown.
+        /// Reset to false by ReadConfig and set nowhere else.
         /// </summary>
         public bool LoadedFromContent;
 
@@ -190,11 +190,11 @@ namespace StandClock
             }
             using (IsolatedStorageFileStream isoStream = IsolatedStorageFile.GetUserStoreForApplication().OpenFile(fileName, 
                 FileMode.Open))
-            using (StreamReader sw = new StreamReader(isoStream))
+            using (StreamReader reader = new StreamReader(isoStream))
             {
                 // A malformed file throws XmlException out of this method.
-                XDocument document = XDocument.Load(sw);
-                sw.Close();
+                XDocument document = XDocument.Load(reader);
+                reader.Close();
                 isoStream.Close();
 
                 // Every node under each appSettings element is cast to XElement, so a comment or
@@ -263,7 +263,6 @@ namespace StandClock
             // Copies from the input's current position to its end in 32 KB chunks; the output is
             // neither flushed nor closed here.
             var buffer = new byte[32768];
-            long pos = input.Position;
             while (true)
             {
                 var read = input.Read(buffer, 0, buffer.Length);
